@@ -38,6 +38,7 @@ public class GameManager : MonoBehaviour {
 		// These counters are static and outlive a scene reload, so each level starts them at zero.
 		heli_destroyed = 0;
 		soldier_killed = 0;
+		humvee_destroyed = 0;
 		
 		is_game_end = false;
 	

@@ -347,6 +347,7 @@ public class InGameGUI : MonoBehaviour
     {
 
         soldier_killed = GameManager.soldier_killed;
+        infantry_units_killed = GameManager.humvee_destroyed;
         heli_destroyed = GameManager.heli_destroyed;
         // Coins count only soldiers and helicopters. Example: 4 soldiers and 2 helis give 40 + 50
         // = 90 coins.

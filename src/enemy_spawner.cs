@@ -223,6 +223,8 @@ public class enemy_spawner : MonoBehaviour {
 			if(!can_gen_flag)
 			{
 				flag_active = true;
+				can_gen_flag = true;
+				make_flag();
 			}
 		}
 	}

@@ -34,6 +34,11 @@ public class humvee_controller : MonoBehaviour {
 		
 		// The integer overload gives a stopping distance of 5 to 14 units.
 		stopping_distance = Random.Range(5, 15);
+		
+		// Drives toward the Target object, as the soldiers run to it.
+		agent = GetComponent<NavMeshAgent>();
+		target_point = GameObject.Find("Target").transform.position;
+		agent.SetDestination(target_point);
 	}
 	
 	// Update is called once per frame
