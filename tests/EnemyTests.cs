@@ -25,8 +25,7 @@ public class EnemyTests : Play {
 	[Fact]
 	public void LevelsPastFifteenGetTheSecondMissionsScenery () {
 		PlayerPrefs.SetInt("levels_unlocked", 16);
-		Engine.LoadScene(0);
-		Run("frames 1");
+		MainMenu();
 		Briefing(1, 1);
 		Assert.Equal(16, GameManager.level_no);
 		Assert.Contains("16", Labels());
@@ -55,8 +54,7 @@ public class EnemyTests : Play {
 	[Fact]
 	public void HigherLevelsBringBiggerWavesAndHarderBullets () {
 		PlayerPrefs.SetInt("levels_unlocked", 10);
-		Engine.LoadScene(0);
-		Run("frames 1");
+		MainMenu();
 		StartLevel(0, 10);
 		Run("frames 100");
 		Assert.Equal(6, Alive().Length);

@@ -36,8 +36,7 @@ public class LevelEndTests : Play {
 	[Fact]
 	public void TheFlagRisesOnceBothTargetsAreMetAndReachingItWins () {
 		PlayerPrefs.SetInt("levels_unlocked", 3);
-		Engine.LoadScene(0);
-		Run("frames 1");
+		MainMenu();
 		StartLevel();
 		Run("frames 150");
 		GameManager.soldier_killed = 9;

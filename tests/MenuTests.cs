@@ -37,7 +37,7 @@ public class MenuTests : Play {
 	[Fact]
 	public void MissionsOpenEveryTenLevelsAndLevelsFollowLevelsUnlocked () {
 		PlayerPrefs.SetInt("levels_unlocked", 12);
-		Engine.LoadScene(0);
+		MainMenu();
 		Run("click play_btn");
 		Assert.Equal(2, Buttons().Count(b => b == "mission_selection_btn"));
 		Run("click mission_selection_btn 2");
@@ -51,7 +51,7 @@ public class MenuTests : Play {
 	[Fact]
 	public void StorePlayFromHomeStartsTheHighestUnlockedLevel () {
 		PlayerPrefs.SetInt("levels_unlocked", 3);
-		Engine.LoadScene(0);
+		MainMenu();
 		Run("click store_btn", "click play_btn");
 		Assert.Equal(3, GameManager.level_no);
 		Assert.Equal(1, Application.loadedLevel);
@@ -75,8 +75,7 @@ public class MenuTests : Play {
 	public void SavedSettingsComeBackInTheNextSession () {
 		Run("click settings_btn", "click sound_btn");
 		PlayerPrefs.Reload();
-		Engine.LoadScene(0);
-		Run("frames 1");
+		MainMenu();
 		Assert.True(GameManager1.isSoundMute);
 		Assert.False(GameManager1.isMusicMute);
 		main_menu menu = Get<main_menu>("Main Camera");

@@ -23,6 +23,11 @@ public abstract class Play : IDisposable {
 		mainMenu.currentMission = 0;
 		UnityEngine.Random.InitState(7);
 		Scenes.Register();
+		MainMenu();
+	}
+
+	/// <summary>Loads the main menu and runs its first frame.</summary>
+	protected static void MainMenu () {
 		Engine.LoadScene(0);
 		Run("frames 1");
 	}

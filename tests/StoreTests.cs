@@ -59,8 +59,7 @@ public class StoreTests : Play {
 	[Fact]
 	public void BoughtAdRemovalMovesTheHomeButtonsDownInTheNextSession () {
 		PlayerPrefs.SetInt("ads_bought", 1);
-		Engine.LoadScene(0);
-		Run("frames 1");
+		MainMenu();
 		Assert.False(purchase_succeeded.should_show_ads);
 		main_menu menu = Get<main_menu>("Main Camera");
 		Assert.Equal(800 - menu.play_btnR.height, menu.play_btnR.y);

@@ -312,6 +312,7 @@ namespace UnityEngine {
 			foreach (GameObject g in objects.ToList()) DestroyNow(g);
 			destroys.Clear();
 			Physics.contacts.Clear();
+			GUI.BeginFrame();
 			loaded_level = index;
 			building = true;
 			scenes[index].Value();
