@@ -163,6 +163,10 @@ public class EnemyTests : Play {
 		Assert.True(fired);
 
 		Run("click air_strike_btn", "frames 90");
+		Wrecked(humvee);
+	}
+
+	static void Wrecked (Object humvee) {
 		Assert.True(humvee == null);
 		Assert.Equal(1, Count("destroyed_humvee(Clone)"));
 		Assert.Equal(1, GameManager.humvee_destroyed);
@@ -179,9 +183,7 @@ public class EnemyTests : Play {
 		Assert.True(humvee != null);
 
 		Run("send RocketLauncher Shoot", "frames 60");
-		Assert.True(humvee == null);
-		Assert.Equal(1, Count("destroyed_humvee(Clone)"));
-		Assert.Equal(1, GameManager.humvee_destroyed);
+		Wrecked(humvee);
 	}
 
 	[Fact]

@@ -19,7 +19,7 @@ namespace UnityEngine {
 
 	/// <summary>The host-facing part (not Unity's API), and the player loop behind the scripts.</summary>
 	public static class Engine {
-		public const float FrameTime = 1f / 30f;
+		const float FrameTime = 1f / 30f;
 
 		static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
 		static readonly List<GameObject> objects = new List<GameObject>();
