@@ -109,7 +109,7 @@ namespace UnityEngine {
 		}
 
 		/// <summary>Active objects of the loaded scene, in creation order.</summary>
-		internal static IEnumerable<GameObject> Live () { return objects.Where(IsLive).ToList(); }
+		internal static List<GameObject> Live () { return objects.Where(IsLive).ToList(); }
 
 		static List<MonoBehaviour> Behaviours () { return Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList(); }
 
@@ -125,6 +125,11 @@ namespace UnityEngine {
 			mb.awoken = true;
 			Call(mb, "Awake");
 			if (mb.enabled) Call(mb, "OnEnable");
+		}
+
+		static void WakeAll (List<GameObject> created) {
+			foreach (GameObject g in created)
+				foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList()) Wake(mb);
 		}
 
 		static IEnumerable<GameObject> Tree (GameObject g) {
@@ -262,9 +267,7 @@ namespace UnityEngine {
 			copy.name = original.name + "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			if (!building)
-				foreach (GameObject g in Tree(copy).Where(IsLive).ToList())
-					foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList()) Wake(mb);
+			if (!building) WakeAll(Tree(copy).Where(IsLive).ToList());
 			return copy;
 		}
 
@@ -317,8 +320,7 @@ namespace UnityEngine {
 			building = true;
 			scenes[index].Value();
 			building = false;
-			foreach (GameObject g in Live())
-				foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList()) Wake(mb);
+			WakeAll(Live());
 			foreach (GameObject g in Live()) Send(g, "OnLevelWasLoaded", true, index, false);
 			if (pending_operation != null) pending_operation.isDone = true;
 			pending_operation = null;

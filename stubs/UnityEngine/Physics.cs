@@ -50,7 +50,7 @@ namespace UnityEngine {
 		internal static readonly HashSet<long> contacts = new HashSet<long>();
 
 		internal static void Step (float dt) {
-			List<GameObject> live = Engine.Live().ToList();
+			List<GameObject> live = Engine.Live();
 			foreach (Rigidbody body in live.SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
 				body.transform.position += body.velocity * dt;
 			foreach (NavMeshAgent agent in live.SelectMany(g => g.components.OfType<NavMeshAgent>()).Where(a => a.enabled).ToList())
