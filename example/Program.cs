@@ -65,12 +65,15 @@ public static class Program {
 			case "send" when w.Length == 3 || w.Length == 4:
 				GameObject target = GameObject.Find(w[1]);
 				if (target == null) Console.WriteLine("no active object " + w[1]);
+				else if (target.GetComponent<purchase_succeeded>() != null) Console.WriteLine("purchases go through the store, and its billing answers unpaid");
 				else if (w.Length == 3) target.SendMessage(w[2]);
 				else target.SendMessage(w[2], Argument(w[3]));
 				break;
 			case "screen":
 				foreach (Draw d in Engine.Draws)
 					Console.WriteLine(d.kind + " " + (d.kind == "label" ? "\"" + d.text + "\"" : d.kind == "texture" ? d.text : d.style) + " " + d.rect);
+				foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled))
+					Console.WriteLine("label \"" + t.text + "\" " + t.name);
 				break;
 			case "objects" when w.Length <= 2:
 				foreach (GameObject g in UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => w.Length == 1 || g.tag == w[1])) {

@@ -152,6 +152,7 @@ public static class Scenes {
 		Box(heli, true, 10f, 4f, 10f);
 		heli_controller hc = heli.AddComponent<heli_controller>();
 		hc.weapon = Make("heli_weapon", "Untagged", heli, 0, -1, 2);
+		Make("rotor", "Untagged", heli, 0, 2, 0).AddComponent<rotate>();
 		hc.air_strike_explosion = explosion;
 		enemy_weapon_controller hw = hc.weapon.AddComponent<enemy_weapon_controller>();
 		hw.has_rocket = true;
@@ -254,6 +255,7 @@ public static class Scenes {
 		hv.destroyed_car = wreck;
 		hv.air_strike_explosion = explosion;
 		hv.weapon = Make("humvee_weapon", "Untagged", humvee, 0, 2f, 1f);
+		Make("turret", "Untagged", humvee, 0, 2.5f, 0).AddComponent<look_at_player>();
 		enemy_weapon_controller hvw = hv.weapon.AddComponent<enemy_weapon_controller>();
 		hvw.fire_rate = 0.3f;
 		hvw.bullet_prefab = enemy_bullet;

@@ -1,5 +1,5 @@
 // Stand-in for the ad networks (banner, interstitial and video ads), which are not on this machine:
-// each call prints the ad that would show.
+// each call prints the ad that would show, and none once the ads are bought off.
 using UnityEngine;
 
 public class AdsManager : MonoBehaviour {
@@ -21,7 +21,7 @@ public class AdsManager : MonoBehaviour {
 	}
 
 	void show (string ad) {
-		print("Ads: " + ad);
+		if (purchase_succeeded.should_show_ads) print("Ads: " + ad);
 	}
 
 	public void ShowBannerAtTop () { show("banner at top"); }

@@ -127,6 +127,10 @@ public class EnemyTests : Play {
 		}
 		Assert.Equal(z, heli.position.z);
 		Assert.True(fired);
+		Transform rotor = GameObject.Find("rotor").transform;
+		Vector3 blades = rotor.localRotation * Vector3.forward;
+		Run("frames 1");
+		Assert.Equal(System.Math.Cos(System.Math.PI / 18), Vector3.Dot(blades, rotor.localRotation * Vector3.forward), 3);
 	}
 
 	[Fact]
@@ -161,6 +165,8 @@ public class EnemyTests : Play {
 		}
 		Assert.Equal(stopped, humvee.position);
 		Assert.True(fired);
+		Transform turret = GameObject.Find("turret").transform;
+		Assert.True(Vector3.Dot(turret.forward, (Position("Player") - turret.position).normalized) > 0.99f);
 
 		Run("click air_strike_btn", "frames 90");
 		Wrecked(humvee);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class PlayerTests : Play {
@@ -57,7 +56,6 @@ public class PlayerTests : Play {
 	public void GunKeepsItsRateReloadsAndOverheatsAfterAHundredShots () {
 		StartLevel();
 		WeaponLauncher gun = Get<WeaponLauncher>("Gun");
-		Text text = Get<Text>("cool_down_text");
 		Material barrel = Get<Renderer>("barrel").material;
 		Run("send Gun Shoot", "send Gun Shoot");
 		Assert.Equal(29, gun.Ammo);
@@ -68,13 +66,12 @@ public class PlayerTests : Play {
 		}
 		Assert.True(reloaded);
 		Run("frames 1");
-		Assert.True(text.enabled);
-		Assert.StartsWith("Gun OverHeated wait Cooling Down 5.0s", text.text);
+		Assert.Contains("label \"Gun OverHeated wait Cooling Down 5.0s\" cool_down_text", Output("screen"));
 		Assert.Equal(Color.red, barrel.color);
 
 		Run("frames 160");
 		Assert.Equal(0, gun.Counter);
-		Assert.False(text.enabled);
+		Assert.DoesNotContain("OverHeated", Output("screen"));
 		Run("frames 160");
 		Assert.Equal(Color.white, barrel.color);
 	}

@@ -38,6 +38,7 @@ public class StoreTests : Play {
 		OpenStore(10);
 		Assert.Contains("Billing: coins1 not paid", Output("click deals_btn 1"));
 		Assert.Contains("Billing: remove_ads not paid", Output("click remove_ads_btn"));
+		Run("send purchase_succeeded coins1PurchaseSuccessCb", "send purchase_succeeded ads_purchased_CB");
 		Assert.Equal(10, PlayerPrefs.GetInt("total_coins"));
 		Assert.Equal(0, PlayerPrefs.GetInt("ads_bought"));
 		Assert.True(purchase_succeeded.should_show_ads);
@@ -54,6 +55,7 @@ public class StoreTests : Play {
 		Run("click remove_ads_btn");
 		Assert.Equal(1, PlayerPrefs.GetInt("ads_bought"));
 		Assert.False(purchase_succeeded.should_show_ads);
+		Assert.DoesNotContain("Ads:", Output("send Canvas mmButtons setting"));
 	}
 
 	[Fact]
