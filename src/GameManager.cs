@@ -64,8 +64,11 @@ public class GameManager : MonoBehaviour {
 		if(soldier_killed >= max_soldier && heli_destroyed >= max_heli){
 			is_game_status = true;
 			spawn_manager.flag_active = true;
-			if(GameObject.FindGameObjectWithTag("enemy_soldier") == null)
-			Invoke("Game_Complete", 1.5f);
+			if(GameObject.FindGameObjectWithTag("enemy_soldier") == null){
+				// Queued once: is_game_end stops this check while the completion waits.
+				is_game_end = true;
+				Invoke("Game_Complete", 1.5f);
+			}
 		}
 		else{
 			

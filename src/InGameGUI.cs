@@ -108,7 +108,7 @@ public class InGameGUI : MonoBehaviour
         // Both indexes are within 0 to failure_store_help.Length - 1; Random.Range with ints
         // excludes the upper bound.
         failure_rand = UnityEngine.Random.Range(0, failure_store_help.Length);
-        // Baseline for refresh_values, which compares later saved counts against this start value.
+        // Baseline for refresh_values, which compares later saved counts against it.
         last_saved_missile_count = PlayerPrefs.GetInt("saved_missiles", 0);
         can_fire = false;
         store_random_help_index = UnityEngine.Random.Range(0, failure_store_help.Length);
@@ -427,19 +427,19 @@ public class InGameGUI : MonoBehaviour
     {
         store_controller.calculate_variable_values();
         int current_missiles = PlayerPrefs.GetInt("saved_missiles", 0);
-        // Only the rockets gained since Start are sent to the launcher. Example: 5 saved at start
-        // and 8 now sends 3.
+        // Only the rockets gained since Start or the last refresh are sent to the launcher.
+        // Example: 5 saved at start and 8 now sends 3.
         if (current_missiles > last_saved_missile_count && rocket_launcher_obj != null)
         {
             int temp_rockets = current_missiles - last_saved_missile_count;
             print(temp_rockets);
             rocket_launcher_obj.SendMessage("increase_rockets", temp_rockets);
+            last_saved_missile_count = current_missiles;
         }
         else if (rocket_launcher_obj != null)
         {
-            // When nothing was gained, the whole count saved at Start is sent again instead of
-            // zero.
-            rocket_launcher_obj.SendMessage("increase_rockets", last_saved_missile_count);
+            // When nothing was gained, zero is sent.
+            rocket_launcher_obj.SendMessage("increase_rockets", 0);
         }
     }
     // permit to fire after some time of adding items in game 

@@ -105,8 +105,8 @@ public class WeaponLauncher : WeaponBase
     void Update()
     {
         // While Counter stays at 100 or more, these blocks run every frame until cooldown() resets
-        // Counter to 0 after 5 seconds.
-        if (Counter >= 100)
+        // Counter to 0 after 5 seconds; the steam and the cooldown start once, on the first frame.
+        if (Counter >= 100 && !isCoolDown)
         {
             SteamEffect.transform.GetChild(0).gameObject.SetActive(true);
             StartCoroutine(removeEffect());
@@ -119,9 +119,12 @@ public class WeaponLauncher : WeaponBase
             coolDownText.enabled = true;
             coolDownText.text = "Gun OverHeated wait Cooling Down " + coolDownTimer.ToString("F1") + "s";
             GetComponent<AudioSource>().enabled = false;
+            if (!isCoolDown)
+            {
+                StartCoroutine(cooldown());
+            }
             isCoolDown = true;
             heatsound.SetActive(true);
-            StartCoroutine(cooldown());
         }
 
         if (TorqueObject)
@@ -263,9 +266,9 @@ public class WeaponLauncher : WeaponBase
             Ammo = 1;
         }
         // nextFireTime is set to the shot time and then raised by FireRate at the end, so shots
-        // are spaced by more than twice FireRate. At FireRate 0.1, a shot at t=1.0 allows the next
-        // only after t=1.2.
-        if (Ammo > 0 && Time.time > nextFireTime + FireRate)
+        // are spaced by more than FireRate. At FireRate 0.1, a shot at t=1.0 allows the next
+        // only after t=1.1.
+        if (Ammo > 0 && Time.time > nextFireTime)
         {
             //if friendly fire, reduce rockets by 1
             if (is_rocket_launcher)
@@ -304,7 +307,8 @@ public class WeaponLauncher : WeaponBase
                 Destroy(muzzle, MuzzleLifeTime);
                 if (MissileOuter.Length > 0)
                 {
-                    muzzle.transform.parent = MissileOuter[currentOuter].transform;
+                    // currentOuter has moved on already; the muzzle stays on the point it spawned at.
+                    muzzle.transform.parent = MissileOuter[(currentOuter + MissileOuter.Length - 1) % MissileOuter.Length].transform;
                 }
             }
 
@@ -387,6 +391,10 @@ public class WeaponLauncher : WeaponBase
     public void increase_rockets(int inc_number)
     {
         rockets_remaining += inc_number;
+        if (gui_script != null)
+        {
+            gui_script.rocket_remaining = rockets_remaining;
+        }
     }
 
     int currentOuter = 0;

@@ -108,7 +108,7 @@ public class enemy_controller : MonoBehaviour {
 	}
 
 	void enemy_Shoot(){
-		if(is_dead && gui_script.Mode != 0){return;}
+		if(is_dead || gui_script.Mode != 0){return;}
 		GameObject bullet_obj = Instantiate(bullet_prefab,bullet_fire_pos.position, Quaternion.identity) as GameObject;
 		enemy_bullet_mover bullet_mover = bullet_obj.GetComponent<enemy_bullet_mover>();
 
@@ -201,7 +201,9 @@ public class enemy_controller : MonoBehaviour {
 			Instantiate(blood_prefab,blood_ins_pos.position, Quaternion.identity);
 
 			if(health_value <= 0){
+				is_running = false;
 				is_dead = true;
+				anim_animator.SetBool("Die",true);
 
 				BoxCollider col = gameObject.GetComponent<BoxCollider>();
 				col.enabled = false;
@@ -222,6 +224,7 @@ public class enemy_controller : MonoBehaviour {
 				health_value = health_value - 100;
 				Instantiate(blood_prefab,blood_ins_pos.position, Quaternion.identity);
 				if(health_value <= 0){
+					is_running = false;
 					is_dead = true;
 					if(Random.Range(0,3) == 1){
 						anim_animator.SetBool("Die",true);
@@ -249,6 +252,7 @@ public class enemy_controller : MonoBehaviour {
 			health_value = health_value - 1000;
 			Instantiate(blood_prefab,blood_ins_pos.position, Quaternion.identity);
 			if(health_value <= 0){
+				is_running = false;
 				is_dead = true;
 				if(Random.Range(0,3) == 1){
 					anim_animator.SetBool("Die",true);

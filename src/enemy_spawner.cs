@@ -269,7 +269,7 @@ public class enemy_spawner : MonoBehaviour {
 	{
 		if(heli_prefab!=null){
 			// With one heli already up, the new one enters on the side opposite that heli's value;
-			// with two or more, no new one is created.
+			// with two or more, no new one is created and the turn is not counted.
 			if(GameObject.Find("heli"))
 			{
 				heli_controller[] heli_script = FindObjectsOfType<heli_controller>();
@@ -285,6 +285,12 @@ public class enemy_spawner : MonoBehaviour {
 					set_heli_pos_left();
 					instatiate_prf_heli = (GameObject)Instantiate(heli_prefab,start_heli_positions,Quaternion.identity);
 				}
+				}
+				else
+				{
+					// No heli is made, so this turn's slot is not counted against the cap.
+					heli_generated--;
+					return;
 				}
 			}else
 			{
@@ -333,12 +339,14 @@ public class enemy_spawner : MonoBehaviour {
 		// Helis start 80 units to the side, 10 up and 260 ahead of the player.
 		start_heli_positions = new Vector3(player.transform.position.x-80.1f,player.transform.position.y+10,player.transform.position.z+260);
 		is_left_heli = true;
+		is_right_heli = false;
 	}
 	public void set_heli_pos_right()
 	{
 		print("set_heli_pos_right");
 		start_heli_positions = new Vector3(player.transform.position.x+80.2f,player.transform.position.y+10,player.transform.position.z+260);
 		is_right_heli = true;
+		is_left_heli = false;
 	}
 
 	/// <summary>

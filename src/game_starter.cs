@@ -38,6 +38,7 @@ public class game_starter : MonoBehaviour {
 		// With play_it_is set, level_no stays 0, so Start picks the mission 1 scenery.
 		if(play_it_is){
 			GameManager gameOBj = Camera.main.GetComponent<GameManager>();
+			gui_script = GameObject.FindGameObjectWithTag("ingamegui").GetComponent<InGameGUI>();
 			return;
 		}
 		

@@ -392,10 +392,9 @@ public class main_menu : MonoBehaviour
 			// mission_selection_btn must be at least as long as mission_selection_btnR, since both
 			// are indexed by m.
 			for (int m = 0; m < mission_selection_btnR.Length; m++) {
-				// A mission unlocks once levels_unlocked exceeds m*10, e.g. mission 1 needs 11 or
-				// more. This step of 10 differs from the 15 levels per mission used in level
-				// selection.
-				if(levels_unlocked > (m*10)){
+				// A mission unlocks once levels_unlocked exceeds m*15, e.g. mission 1 needs 16 or
+				// more, the first of its 15 levels in level selection.
+				if(levels_unlocked > (m*15)){
 				if (GUI.Button (mission_selection_btnR [m], string.Empty, mission_selection_btn [m])) {
 					Camera.main.SendMessage ("Click");
 					selected_mission = m;

@@ -210,7 +210,9 @@ public class player_damage_controller : MonoBehaviour {
 		{
     		print("Train");
     		GetComponent<Animation>().Play();
-			damage_shower_texture.color = new Vector4(r, g, b, Mathf.Lerp(damage_shower_texture.color.a, 0f, 0.05f));
+			if(damage_shower_texture != null){
+				damage_shower_texture.color = new Vector4(r, g, b, Mathf.Lerp(damage_shower_texture.color.a, 0f, 0.05f));
+			}
     		// Sucided runs after 1.5 s of scaled time, while Crush sinks the player at 1.8 units
     		// per second.
     		Invoke("Sucided", 1.5f);

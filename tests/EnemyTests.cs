@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -19,6 +20,20 @@ public class EnemyTests : Play {
 		Run("click 640 400");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(0, Gui.Mode);
+		Assert.DoesNotContain("touch_to_start", Buttons());
+	}
+
+	[Fact]
+	public void BriefingOfASceneWithPlayItIsCheckedAlsoEndsOnATap () {
+		MethodInfo game_play = typeof(Scenes).GetMethod("GamePlay", BindingFlags.NonPublic | BindingFlags.Static);
+		Engine.AddScene("GamePlay, play_it_is", () => {
+			game_play.Invoke(null, null);
+			Object.FindObjectsOfType<game_starter>()[0].play_it_is = true;
+		});
+		Engine.LoadScene(2);
+		Run("frames 1", "click 640 400");
+		Assert.Empty(Engine.Errors);
+		Assert.Equal(1f, Time.timeScale);
 		Assert.DoesNotContain("touch_to_start", Buttons());
 	}
 
@@ -82,6 +97,38 @@ public class EnemyTests : Play {
 	}
 
 	[Fact]
+	public void SoldierKilledBeforeItsShotLeavesFiresNothing () {
+		StartLevel();
+		GameObject soldier = null;
+		while (soldier == null) {
+			Run("frames 1");
+			soldier = Alive().FirstOrDefault(s => s.GetComponent<Animator>().GetBool("Shoot"));
+		}
+		Transform muzzle = soldier.GetComponent<enemy_controller>().bullet_fire_pos;
+		soldier.SendMessage("die_with_air_strike");
+		for (int i = 0; i < 30; i++) {
+			Run("frames 1");
+			Assert.DoesNotContain(Object.FindObjectsOfType<enemy_bullet_mover>(), b => Vector3.Distance(b.transform.position, muzzle.position) < 0.1f);
+		}
+	}
+
+	[Fact]
+	public void SoldiersKilledWhileRunningFallWhereTheyAre () {
+		StartLevel();
+		Run("frames 100");
+		GameObject[] running = Alive().Where(s => s.GetComponent<Animator>().GetBool("Run")).ToArray();
+		for (int i = 0; i < 5; i++) {
+			running[0].SendMessage("damage");
+		}
+		running[1].SendMessage("die_with_air_strike");
+		Run("frames 1");
+		Vector3[] at = running.Select(s => s.transform.position).ToArray();
+		Run("frames 30");
+		Assert.Equal(at, running.Select(s => s.transform.position));
+		Assert.True(running[0].GetComponent<Animator>().GetBool("Die"));
+	}
+
+	[Fact]
 	public void RocketHitOnASoldierKillsTheSoldiersWithinFifteenUnits () {
 		StartLevel();
 		Run("frames 300");
@@ -131,6 +178,21 @@ public class EnemyTests : Play {
 		Vector3 blades = rotor.localRotation * Vector3.forward;
 		Run("frames 1");
 		Assert.Equal(System.Math.Cos(System.Math.PI / 18), Vector3.Dot(blades, rotor.localRotation * Vector3.forward), 3);
+	}
+
+	[Fact]
+	public void AHelicopterTurnWithTwoUpKeepsItsPlaceUnderTheCap () {
+		PlayerPrefs.SetInt("levels_unlocked", 20);
+		MainMenu();
+		StartLevel(1, 5);
+		for (int i = 0; i < 10; i++) {
+			Run("frames 300", "send Player use_medic_kit");
+			if (i == 6) {
+				Assert.Equal(2, Count("heli"));
+				Run("send heli explode");
+			}
+		}
+		Assert.Equal(2, Count("heli"));
 	}
 
 	[Fact]
@@ -210,6 +272,16 @@ public class EnemyTests : Play {
 		Assert.True(Get<Animation>("Player").isPlaying);
 		Assert.Equal(2, Gui.Mode);
 		Assert.True(Drawn("game_lost_bg"));
+	}
+
+	[Fact]
+	public void TrainCrushesThePlayerWithNoDamageOverlaySet () {
+		StartLevel();
+		Get<player_damage_controller>("Player").damage_shower_texture = null;
+		Object.Instantiate(Get<enemy_spawner>("Spawner").train_prefab, Position("Player") + new Vector3(0, 4, 20), Quaternion.identity);
+		Run("frames 150");
+		Assert.True(Get<Animation>("Player").isPlaying);
+		Assert.Equal(2, Gui.Mode);
 	}
 
 	[Fact]

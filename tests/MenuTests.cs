@@ -35,15 +35,19 @@ public class MenuTests : Play {
 	}
 
 	[Fact]
-	public void MissionsOpenEveryTenLevelsAndLevelsFollowLevelsUnlocked () {
-		PlayerPrefs.SetInt("levels_unlocked", 12);
+	public void MissionsOpenEveryFifteenLevelsAndLevelsFollowLevelsUnlocked () {
+		PlayerPrefs.SetInt("levels_unlocked", 15);
+		MainMenu();
+		Run("click play_btn");
+		Assert.Single(Buttons(), "mission_selection_btn");
+		PlayerPrefs.SetInt("levels_unlocked", 16);
 		MainMenu();
 		Run("click play_btn");
 		Assert.Equal(2, Buttons().Count(b => b == "mission_selection_btn"));
 		Run("click mission_selection_btn 2");
-		Assert.Equal(15, Buttons().Count(b => b == "level_locked_btn"));
+		Assert.Equal(14, Buttons().Count(b => b == "level_locked_btn"));
 		Run("click back_btn", "click mission_selection_btn 1");
-		Assert.Equal(12, Buttons().Count(b => b == "level_btn"));
+		Assert.Equal(15, Buttons().Count(b => b == "level_btn"));
 		Run("click level_btn 12", "click play_btn");
 		Assert.Equal(12, GameManager.level_no);
 	}

@@ -72,7 +72,8 @@ public class PlayerTests : Play {
 		Run("frames 160");
 		Assert.Equal(0, gun.Counter);
 		Assert.DoesNotContain("OverHeated", Output("screen"));
-		Run("frames 160");
+		Run("send Gun Shoot", "frames 160");
+		Assert.Equal(1, gun.Counter);
 		Assert.Equal(Color.white, barrel.color);
 	}
 
@@ -86,6 +87,18 @@ public class PlayerTests : Play {
 		Assert.Equal(1, GameManager.heli_destroyed);
 		Assert.Equal(3, Gui.rocket_remaining);
 		Assert.Contains("3", Labels());
+	}
+
+	[Fact]
+	public void StoreRefreshHandsTheLauncherOnlyTheMissilesBoughtSinceTheLastRefresh () {
+		PlayerPrefs.SetInt("saved_missiles", 2);
+		PlayerPrefs.SetInt("total_coins", 30);
+		StartLevel();
+		Run("send ingamegui refresh_values", "frames 30", "send RocketLauncher Shoot");
+		Assert.Equal(3, Gui.rocket_remaining);
+		Get<store>("ingamegui").is_store_selected = true;
+		Run("frames 1", "click missile_btn", "click back_btn", "send ingamegui refresh_values", "send ingamegui refresh_values");
+		Assert.Equal(4, Gui.rocket_remaining);
 	}
 
 	[Fact]
