@@ -250,8 +250,9 @@ public class InGameGUI : MonoBehaviour
                         AdsManager.Instance.ShowUnityAddAndAdmob();
                     }
                     Time.timeScale = 0;	// pause the game till the user chooses any option
-                    // Written on every GUI call while the win screen is up.
-                    PlayerPrefs.SetInt("currentlevel", level_no);
+                    // Written on every GUI call while the win screen is up; a replayed older level
+                    // keeps the higher level saved.
+                    PlayerPrefs.SetInt("currentlevel", Math.Max(level_no, PlayerPrefs.GetInt("currentlevel")));
                     print("GetLevel to unlock" + PlayerPrefs.GetInt("currentlevel"));
                     print("LEVEL CLEAR");
                     GUI.DrawTexture(game_won_bgR, game_won_bg);

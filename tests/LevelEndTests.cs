@@ -36,6 +36,7 @@ public class LevelEndTests : Play {
 	[Fact]
 	public void TheFlagRisesOnceBothTargetsAreMetAndReachingItWins () {
 		PlayerPrefs.SetInt("levels_unlocked", 3);
+		PlayerPrefs.SetInt("currentlevel", 2);
 		MainMenu();
 		StartLevel();
 		Run("frames 150");
@@ -51,6 +52,7 @@ public class LevelEndTests : Play {
 		Assert.Equal(2, Gui.Mode);
 		Assert.True(Drawn("game_won_bg"));
 		Assert.Equal(3, PlayerPrefs.GetInt("levels_unlocked"));
+		Assert.Equal(2, PlayerPrefs.GetInt("currentlevel"));
 	}
 
 	[Fact]
