@@ -110,6 +110,7 @@ public class WeaponLauncher : WeaponBase
         {
             SteamEffect.transform.GetChild(0).gameObject.SetActive(true);
             StartCoroutine(removeEffect());
+            StartCoroutine(cooldown());
         }
 
         if (Counter >= 100)
@@ -119,10 +120,6 @@ public class WeaponLauncher : WeaponBase
             coolDownText.enabled = true;
             coolDownText.text = "Gun OverHeated wait Cooling Down " + coolDownTimer.ToString("F1") + "s";
             GetComponent<AudioSource>().enabled = false;
-            if (!isCoolDown)
-            {
-                StartCoroutine(cooldown());
-            }
             isCoolDown = true;
             heatsound.SetActive(true);
         }
