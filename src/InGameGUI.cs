@@ -178,7 +178,7 @@ public class InGameGUI : MonoBehaviour
                     print("press pause");
                 }
                 GUI.DrawTexture(ingame_trayR, ingame_tray);
-                GUI.Label(health_labelR, string.Empty + player_health.ToString(), skin.customStyles[4]);
+                GUI.Label(health_labelR, player_health.ToString(), skin.customStyles[4]);
                 GUI.Label(missile_labelR, rocket_remaining.ToString(), skin.customStyles[4]);
 
 
@@ -357,9 +357,7 @@ public class InGameGUI : MonoBehaviour
         // saves nothing.
         if (game_status)
         {
-            int temp_total_coins = PlayerPrefs.GetInt("total_coins");
-            temp_total_coins += total_coins;
-            PlayerPrefs.SetInt("total_coins", temp_total_coins);
+            PlayerPrefs.SetInt("total_coins", PlayerPrefs.GetInt("total_coins") + total_coins);
 
             int levels_unlocked = PlayerPrefs.GetInt("levels_unlocked");
             // Unlocks only advance when the level just beaten is at or past the highest unlocked

@@ -208,13 +208,13 @@ public class WeaponLauncher : WeaponBase
         }
         if (Camera.current)
         {
-            Vector3 dirToAim = (aimtarget.position - Camera.current.GetComponent<Camera>().transform.position).normalized;
-            float dotdir = Vector3.Dot(dirToAim, Camera.current.GetComponent<Camera>().transform.forward);
+            Vector3 dirToAim = (aimtarget.position - Camera.current.transform.position).normalized;
+            float dotdir = Vector3.Dot(dirToAim, Camera.current.transform.forward);
             // Markers are drawn only for targets within 60 degrees of the current camera's view
             // direction.
             if (dotdir > .5f)
             {
-                Vector3 poin = Camera.current.GetComponent<Camera>().WorldToScreenPoint(aimtarget.transform.position);
+                Vector3 poin = Camera.current.WorldToScreenPoint(aimtarget.transform.position);
                 float dis = Vector3.Distance(transform.position, aimtarget.transform.position);
                 if (locked)
                 {
@@ -321,7 +321,7 @@ public class WeaponLauncher : WeaponBase
 
                     //take the crosshair rays
                     Ray ray = Camera.main.ScreenPointToRay (new Vector3 (screen_width_mid, screen_height_mid, 0));
-                    if (player_bullet == null || is_rocket_launcher || player_bullet == null)
+                    if (player_bullet == null || is_rocket_launcher)
                                 {
                         //spawn an actual rocket for player
                         //if player is spawning a rocket, if not making sure

@@ -114,10 +114,9 @@ public class enemy_controller : MonoBehaviour {
 
 		// Integer ranges give 4 to 6 units right and 0 to 2 up; every second bullet is retargeted
 		// straight at the player.
-		Vector3 tartget_pos = new Vector3(player_pos.x + Random.Range(4,7),player_pos.y + Random.Range(0,3), player_pos.z);
-		bullet_mover.target = tartget_pos;
+		bullet_mover.target = new Vector3(player_pos.x + Random.Range(4,7),player_pos.y + Random.Range(0,3), player_pos.z);
 		bullet_count++;
-		if((bullet_count)%2 == 0){
+		if(bullet_count%2 == 0){
 			bullet_mover.target = player_pos;
 		}
 		StartCoroutine(Stop_Shooting());
@@ -169,7 +168,7 @@ public class enemy_controller : MonoBehaviour {
 				BoxCollider col = gameObject.GetComponent<BoxCollider>();
 				col.enabled = false;
 				// Clears any pitch that LookAt toward the player has added.
-				gameObject.transform.localEulerAngles = new Vector3(0.0f,gameObject.transform.localEulerAngles.y,gameObject.transform.localEulerAngles.z);
+				transform.localEulerAngles = new Vector3(0.0f,transform.localEulerAngles.y,transform.localEulerAngles.z);
 				is_soldier_dead = true;
 				GameManager.soldier_killed++;
 				Destroy(gameObject,4);
@@ -179,14 +178,14 @@ public class enemy_controller : MonoBehaviour {
 		}
 		// A train hit kills without setting is_soldier_dead or adding to soldier_killed, and it
 		// needs a NavMeshAgent.
-		if(other.GetComponent<Collider>().name == "Train_Killer"){
+		if(other.name == "Train_Killer"){
 			gameObject.GetComponent<NavMeshAgent>().enabled = false;
 			is_running = false;
 			is_dead = true;
 			health_value = health_value - 1000;
 			
 			anim_animator.SetBool("Train",true);
-			gameObject.transform.position -= new Vector3(0,2f,0);
+			transform.position -= new Vector3(0,2f,0);
 			Destroy(gameObject,3);
 		}
 	}

@@ -157,11 +157,7 @@ public class enemy_spawner : MonoBehaviour {
 			}
 			else if(number_to_generate > 0)
 			{
-				bool is_trigger_enter = false;
-				if(!is_trigger_enter)
-				{
-					obj = (GameObject)Instantiate(enemy_soldier_prefab,arrayOfTransforms[start_rand], Quaternion.identity);
-				}
+				obj = (GameObject)Instantiate(enemy_soldier_prefab,arrayOfTransforms[start_rand], Quaternion.identity);
 				// The soldier keeps its slot in my_pos_id.
 				obj.SendMessage("my_spawn_id",start_rand);
 				start_rand++;
@@ -310,7 +306,7 @@ public class enemy_spawner : MonoBehaviour {
 				is_right_heli = false;
 				// Right-side helis are mirrored by negative x scale and marked value 1; left ones
 				// get value 0.
-				instatiate_prf_heli.gameObject.transform.localScale = new Vector3(-1f,instatiate_prf_heli.gameObject.transform.localScale.y,instatiate_prf_heli.gameObject.transform.localScale.z);
+				instatiate_prf_heli.transform.localScale = new Vector3(-1f,instatiate_prf_heli.transform.localScale.y,instatiate_prf_heli.transform.localScale.z);
 				instatiate_prf_heli.GetComponent<heli_controller>().value = 1;
 			}
 			print("invoke heli after ");

@@ -61,7 +61,7 @@ public class enemy_weapon_controller : MonoBehaviour {
 			// min_distance, firing stays on.
 			if(counter>=5){
 			counter=0;
-			float d = Vector3.Distance(player.transform.position, transform.root.gameObject.transform.position);
+			float d = Vector3.Distance(player.position, transform.root.position);
 			if(d<min_distance){
 				can_fire  = true;
 			}

@@ -37,7 +37,6 @@ public class game_starter : MonoBehaviour {
 		
 		// With play_it_is set, level_no stays 0, so Start picks the mission 1 scenery.
 		if(play_it_is){
-			GameManager gameOBj = Camera.main.GetComponent<GameManager>();
 			gui_script = GameObject.FindGameObjectWithTag("ingamegui").GetComponent<InGameGUI>();
 			return;
 		}
@@ -77,18 +76,9 @@ public class game_starter : MonoBehaviour {
 			mission_2_Patches[1].SetActive(true);
 			mission_2_Patches[2].SetActive(true);
 			
-			float f1 = 86f/255f;
-			float f2 = 79f/255f;
-			float f3 = 66f/255f;
-			float f4 = 1f;
-			RenderSettings.fogColor = new Color(f1, f2, f3, f4);
-			 
-			float f11 = 52f/255f;
-			float f22 = 52f/255f;
-			float f31 = 52f/255f;
-			float f41 = 1f;
+			RenderSettings.fogColor = new Color(86f/255f, 79f/255f, 66f/255f, 1f);
 			
-			RenderSettings.ambientLight = new Color(f11, f22, f31, f41);
+			RenderSettings.ambientLight = new Color(52f/255f, 52f/255f, 52f/255f, 1f);
 			
 			Direction_light_2.SetActive(false);
 		

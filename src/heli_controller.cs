@@ -42,7 +42,7 @@ public class heli_controller : MonoBehaviour {
 		if(flying){
 			// While flying, the target stays 100 units ahead of the player on z, at the
 			// helicopter's own x and y, so only the z gap closes.
-			temp_target = new Vector3(transform.position.x, transform.position.y, player.transform.position.z+100f);
+			temp_target = new Vector3(transform.position.x, transform.position.y, player.position.z+100f);
 			Quaternion dir = Quaternion.LookRotation(temp_target - transform.position);
 			transform.rotation = Quaternion.Slerp(transform.rotation, dir, 0.03f);
 			
@@ -108,7 +108,7 @@ public class heli_controller : MonoBehaviour {
 	}
 	
 	public void set_target_pos(){
-		temp_target = new Vector3(transform.position.x, transform.position.y, player.transform.position.z-200f);
+		temp_target = new Vector3(transform.position.x, transform.position.y, player.position.z-200f);
 	}
 	
 

@@ -44,7 +44,7 @@ public class humvee_controller : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		if(is_moving==true)
+		if(is_moving)
 		{
 				counter++;
 				if(counter>=5)

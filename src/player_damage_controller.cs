@@ -87,21 +87,21 @@ public class player_damage_controller : MonoBehaviour {
 	void Update () {
 		
 		if(Crush){
-			gameObject.transform.Translate(Vector3.down * Time.deltaTime * 1.8f);
+			transform.Translate(Vector3.down * Time.deltaTime * 1.8f);
 		}
 
 		if(Input.GetKey(KeyCode.LeftArrow)){
 			// The arrow keys keep world x between 380.5 and 422.5.
-			if(gameObject.transform.position.x > 380.5f)
+			if(transform.position.x > 380.5f)
 			{
-				gameObject.transform.Translate(Vector3.left * Time.deltaTime * 5f);
+				transform.Translate(Vector3.left * Time.deltaTime * 5f);
 			}
 			
 		}
 		else if(Input.GetKey(KeyCode.RightArrow)){
-			if(gameObject.transform.position.x < 422.5f){
+			if(transform.position.x < 422.5f){
 				
-				gameObject.transform.Translate(Vector3.right * Time.deltaTime * 5f);
+				transform.Translate(Vector3.right * Time.deltaTime * 5f);
 			}
 		}
 		

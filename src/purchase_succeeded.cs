@@ -32,32 +32,26 @@ public class purchase_succeeded : MonoBehaviour {
 	{
 		print ("coins1PurchaseSuccessCb");
 		// Each coin pack adds the matching entry of store.deals_prices, indices 0 to 3.
-		int val = store.deals_prices[0];
-		set_coins_value(val);
+		set_coins_value(store.deals_prices[0]);
 	}
 	
 	public void coins2PurchaseSuccessCb()
 	{
-		int value = store.deals_prices[1];
-		set_coins_value(value);
+		set_coins_value(store.deals_prices[1]);
 	}
 	public void coins3PurchaseSuccessCb()
 	{
-		int value = store.deals_prices[2];
-		set_coins_value(value);
+		set_coins_value(store.deals_prices[2]);
 	}
 	public void coins4PurchaseSuccessCb()
 	{
-		int value = store.deals_prices[3];
-		set_coins_value(value);
+		set_coins_value(store.deals_prices[3]);
 	}
 
 
 	public void set_coins_value(int value)
 	{
-		int val = PlayerPrefs.GetInt("total_coins");
-		val = val+value;
-		PlayerPrefs.SetInt("total_coins",val);
+		PlayerPrefs.SetInt("total_coins",PlayerPrefs.GetInt("total_coins")+value);
 		
 		// Scene 0 notifies the main camera and scene 1 the ingamegui object; other scenes get no
 		// refresh, but the coins are still saved.
@@ -86,7 +80,7 @@ public class purchase_succeeded : MonoBehaviour {
 	public void  set_ads_playerprefs (){
 		
 		// Writes 0 only when the key is missing, so a saved purchase is never reset.
-		if(PlayerPrefs.HasKey("ads_bought")== false)
+		if(!PlayerPrefs.HasKey("ads_bought"))
 		{
 			PlayerPrefs.SetInt("ads_bought", 0);
 		}

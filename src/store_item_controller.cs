@@ -59,7 +59,7 @@ public class store_item_controller : MonoBehaviour {
 		{
 			Vector3 player_pos = Vector3.zero;
 			// Without a player the jet aims at the camera, else at the origin.
-			if((GameObject.FindGameObjectWithTag("Player") != null))
+			if(GameObject.FindGameObjectWithTag("Player") != null)
 			{
 				player_pos = GameObject.FindGameObjectWithTag("Player").transform.position;
 			}

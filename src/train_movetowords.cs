@@ -19,7 +19,7 @@ public class train_movetowords : MonoBehaviour {
 	
 	private InGameGUI gui_script;
 	void Start () {
-		player = GameObject.FindGameObjectWithTag("Player") as GameObject;
+		player = GameObject.FindGameObjectWithTag("Player");
 		
 		Spawner = GameObject.Find("Spawner");
 		
@@ -55,7 +55,7 @@ public class train_movetowords : MonoBehaviour {
 				if(speed >= 1.5f)
 					speed = speed - 0.02f;
 				
-				if(Spawner.GetComponent<enemy_spawner>().flag_active && Vector3.Distance(player.transform.position, transform.position) < 15){
+				if(Spawner.GetComponent<enemy_spawner>().flag_active && dist2 < 15){
 					speed = 0f;
 				}
 			}
