@@ -160,7 +160,7 @@ public class InGameGUI : MonoBehaviour
         // size.
         float scale_x = Screen.width / native_width;
         float scale_y = Screen.height / native_height;
-        GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(scale_x, scale_y, 1));
+        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(scale_x, scale_y, 1));
         switch (Mode)
         {
             case 0:                         // ingame
@@ -234,7 +234,7 @@ public class InGameGUI : MonoBehaviour
                 break;
             case 2:						// game is won or lost
                 // Drawn at the native size, which the scale matrix fits to the screen.
-                GUI.DrawTexture(new Rect(0, 0, 1280, 800), game_end_trans_bg);
+                GUI.DrawTexture(new Rect(0, 0, native_width, native_height), game_end_trans_bg);
                 if (game_status)
                 {
                     if (gui_buttons != null)

@@ -115,7 +115,7 @@ public class game_starter : MonoBehaviour {
 		float f1 = Screen.height / native_height;
 		
 		
-		GUI.matrix = Matrix4x4.TRS (new Vector3(0,0,0), Quaternion.identity, new Vector3 (f, f1, 1f));
+		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (f, f1, 1f));
 		
 		GUI.DrawTexture(statement_bgR, statement_bg);
 		

@@ -230,7 +230,7 @@ public class main_menu : MonoBehaviour
 		// background.
 		if (!is_level_selection && !is_quit_dia && !is_mission_selection && !is_store_prompt && !is_setting) {
 			//background
-			GUI.DrawTexture (new Rect (0f, 0f, 1280f, 800f), bg);
+			GUI.DrawTexture (new Rect (0f, 0f, native_width, native_height), bg);
 			
 			//top bar
 			GUI.DrawTexture (topBarR, topBar);
@@ -290,7 +290,7 @@ public class main_menu : MonoBehaviour
 		if(is_setting)
 		{
 			//background
-			GUI.DrawTexture (new Rect (0f, 0f, 1280f, 800f), bg);
+			GUI.DrawTexture (new Rect (0f, 0f, native_width, native_height), bg);
 			//settings bg
 			GUI.DrawTexture(settings_bgR,settings_bg);
 			
@@ -380,7 +380,7 @@ public class main_menu : MonoBehaviour
 		
 		if (is_mission_selection) {
 			//background
-			GUI.DrawTexture (new Rect (0f, 0f, 1280f, 800f), mission_selection_bg);
+			GUI.DrawTexture (new Rect (0f, 0f, native_width, native_height), mission_selection_bg);
 			
 			
 			//top bar
@@ -420,7 +420,7 @@ public class main_menu : MonoBehaviour
 		//is_level_selection
 		if (is_level_selection) {
 			//background
-			GUI.DrawTexture (new Rect (0f, 0f, 1280f, 800f), level_selection_bg);
+			GUI.DrawTexture (new Rect (0f, 0f, native_width, native_height), level_selection_bg);
 			
 			
 			//top bar
@@ -468,7 +468,7 @@ public class main_menu : MonoBehaviour
 		//is_shield_selection
 		if (is_shield_selection) {
 			//background
-			GUI.DrawTexture (new Rect (0f, 0f, 1280f, 800f), bg);
+			GUI.DrawTexture (new Rect (0f, 0f, native_width, native_height), bg);
 			
 			for (int i = 0; i < shield_count_array.Length; i++) {
 				if (GUI.Button (shield_btnR [i], string.Empty, shield_btn [i])) {
@@ -509,7 +509,7 @@ public class main_menu : MonoBehaviour
 		
 		if (is_store_prompt) {
 			//background
-			GUI.DrawTexture (new Rect (0f, 0f, 1280f, 800f), bg);
+			GUI.DrawTexture (new Rect (0f, 0f, native_width, native_height), bg);
 			GUI.DrawTexture (store_prompt_bgR, store_propmt_bg);
 			
 		}

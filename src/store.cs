@@ -52,7 +52,7 @@ public class store : MonoBehaviour {
 			return;
 		}
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(Screen.width / native_width, Screen.height / native_height, 1f));
-		GUI.DrawTexture(new Rect(0, 0, 1280, 800), store_bg);
+		GUI.DrawTexture(new Rect(0, 0, native_width, native_height), store_bg);
 		GUI.Label(coins_labelR, total_coins.ToString(), skin.customStyles[4]);
 
 		if(GUI.Button(air_strike_btnR, string.Empty, air_strike_btn)){
