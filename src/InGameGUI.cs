@@ -430,9 +430,9 @@ public class InGameGUI : MonoBehaviour
         // Example: 5 saved at start and 8 now sends 3.
         if (current_missiles > last_saved_missile_count && rocket_launcher_obj != null)
         {
-            int temp_rockets = current_missiles - last_saved_missile_count;
-            print(temp_rockets);
-            rocket_launcher_obj.SendMessage("increase_rockets", temp_rockets);
+            int gained_missiles = current_missiles - last_saved_missile_count;
+            print(gained_missiles);
+            rocket_launcher_obj.SendMessage("increase_rockets", gained_missiles);
             last_saved_missile_count = current_missiles;
         }
         else if (rocket_launcher_obj != null)

@@ -214,7 +214,7 @@ public class WeaponLauncher : WeaponBase
             // direction.
             if (dotdir > .5f)
             {
-                Vector3 poin = Camera.current.WorldToScreenPoint(aimtarget.transform.position);
+                Vector3 screen_point = Camera.current.WorldToScreenPoint(aimtarget.transform.position);
                 float dis = Vector3.Distance(transform.position, aimtarget.transform.position);
                 if (locked)
                 {
@@ -223,13 +223,13 @@ public class WeaponLauncher : WeaponBase
                         // Screen points count y from the bottom and GUI from the top, so y is
                         // flipped. Subtracting half the texture size centers the marker on the
                         // target.
-                        GUI.DrawTexture(new Rect(poin.x - TargetLockedTexture.width / 2, Screen.height - poin.y - TargetLockedTexture.height / 2, TargetLockedTexture.width, TargetLockedTexture.height), TargetLockedTexture);
+                        GUI.DrawTexture(new Rect(screen_point.x - TargetLockedTexture.width / 2, Screen.height - screen_point.y - TargetLockedTexture.height / 2, TargetLockedTexture.width, TargetLockedTexture.height), TargetLockedTexture);
                     }
-                    GUI.Label(new Rect(poin.x + 40, Screen.height - poin.y, 200, 30), aimtarget.name + " " + Mathf.Floor(dis) + "m.");
+                    GUI.Label(new Rect(screen_point.x + 40, Screen.height - screen_point.y, 200, 30), aimtarget.name + " " + Mathf.Floor(dis) + "m.");
                 }
                 else if (TargetLockOnTexture)
                 {
-                    GUI.DrawTexture(new Rect(poin.x - TargetLockOnTexture.width / 2, Screen.height - poin.y - TargetLockOnTexture.height / 2, TargetLockOnTexture.width, TargetLockOnTexture.height), TargetLockOnTexture);
+                    GUI.DrawTexture(new Rect(screen_point.x - TargetLockOnTexture.width / 2, Screen.height - screen_point.y - TargetLockOnTexture.height / 2, TargetLockOnTexture.width, TargetLockOnTexture.height), TargetLockOnTexture);
                 }
             }
         }

@@ -32,7 +32,7 @@ public class enemy_controller : MonoBehaviour {
 	public Animator anim_animator;
 	bool isActive;
 	bool isDestroy;
-	Vector3[] arrayOfEnemy;
+	Vector3[] move_end_positions;
 	private int total_num_of_enemy_pos;
 	int value_rand;
 	// Use this for initialization
@@ -307,7 +307,7 @@ public class enemy_controller : MonoBehaviour {
 	{
 		// Integer Random.Range excludes the upper bound, so 0 to 9 indexes the ten points.
 		value_rand = Random.Range(0,total_num_of_enemy_pos);
-		target_point = arrayOfEnemy[value_rand];
+		target_point = move_end_positions[value_rand];
 		is_running = true;
 		anim_animator.SetBool("Run", true);
 	}
@@ -323,11 +323,11 @@ public class enemy_controller : MonoBehaviour {
 		}
 	}
 	public void set_enemy_move_end_position(){
-		arrayOfEnemy = new Vector3[total_num_of_enemy_pos];
+		move_end_positions = new Vector3[total_num_of_enemy_pos];
 		for (int i = 0; i < total_num_of_enemy_pos; i++) {
 			// Each point lies within 2.5 units sideways and 20 to 40 units lower in z than the
 			// spawn point.
-			arrayOfEnemy[i] = new Vector3(Random.Range(transform.position.x-2.5f, transform.position.x+2.5f),transform.position.y,Random.Range(transform.position.z-20, transform.position.z-40));
+			move_end_positions[i] = new Vector3(Random.Range(transform.position.x-2.5f, transform.position.x+2.5f),transform.position.y,Random.Range(transform.position.z-20, transform.position.z-40));
 		}
 	}
 }

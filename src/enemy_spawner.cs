@@ -15,7 +15,7 @@ public class enemy_spawner : MonoBehaviour {
 	public int[] max_number_of_waves;
 	private int max_of_wave;
 	private InGameGUI gui_script;
-	private GameObject obj;
+	private GameObject spawned_soldier;
 	private float timer_left_enemy_soldier;
 	private float timer_right_enemy_soldier;
 	private int total_num_of_enemy_pos = 5;
@@ -157,9 +157,9 @@ public class enemy_spawner : MonoBehaviour {
 			}
 			else if(number_to_generate > 0)
 			{
-				obj = (GameObject)Instantiate(enemy_soldier_prefab,arrayOfTransforms[start_rand], Quaternion.identity);
+				spawned_soldier = (GameObject)Instantiate(enemy_soldier_prefab,arrayOfTransforms[start_rand], Quaternion.identity);
 				// The soldier keeps its slot in my_pos_id.
-				obj.SendMessage("my_spawn_id",start_rand);
+				spawned_soldier.SendMessage("my_spawn_id",start_rand);
 				start_rand++;
 				number_to_generate--;
 				if(start_rand >= total_num_of_enemy_pos){
@@ -269,8 +269,8 @@ public class enemy_spawner : MonoBehaviour {
 			if(GameObject.Find("heli"))
 			{
 				heli_controller[] heli_script = FindObjectsOfType<heli_controller>();
-				int impressions = heli_script.Length;
-				if(impressions < 2)
+				int heli_count = heli_script.Length;
+				if(heli_count < 2)
 				{
 				
 				if(GameObject.Find("heli").GetComponent<heli_controller>().value == 0){

@@ -111,11 +111,11 @@ public class game_starter : MonoBehaviour {
 		
 		// The rects are laid out for 1280x800; at 1920x1080 they scale by 1.5 across and 1.35
 		// down.
-		float f = Screen.width / native_width;
-		float f1 = Screen.height / native_height;
+		float scale_x = Screen.width / native_width;
+		float scale_y = Screen.height / native_height;
 		
 		
-		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (f, f1, 1f));
+		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (scale_x, scale_y, 1f));
 		
 		GUI.DrawTexture(statement_bgR, statement_bg);
 		

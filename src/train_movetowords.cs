@@ -15,7 +15,7 @@ public class train_movetowords : MonoBehaviour {
 	private Vector3 target_point;
 	
 	private bool isDestroy;
-	float dist, dist2;
+	float target_dist, player_dist;
 	
 	private InGameGUI gui_script;
 	void Start () {
@@ -45,23 +45,23 @@ public class train_movetowords : MonoBehaviour {
 		if(is_running){
 			transform.position = Vector3.MoveTowards(transform.position, target_point, speed * Time.deltaTime);
 			
-			dist = Vector3.Distance(target_point, transform.position);
-			dist2 = Vector3.Distance(player.transform.position, transform.position);
+			target_dist = Vector3.Distance(target_point, transform.position);
+			player_dist = Vector3.Distance(player.transform.position, transform.position);
 			
-			if(dist2 < 55){
+			if(player_dist < 55){
 				
 				// Within 55 units the speed drops by 0.02 per frame, from 7 to about 1.5 after
 				// roughly 275 frames; within 15 units it stops once flag_active is set.
 				if(speed >= 1.5f)
 					speed = speed - 0.02f;
 				
-				if(Spawner.GetComponent<enemy_spawner>().flag_active && dist2 < 15){
+				if(Spawner.GetComponent<enemy_spawner>().flag_active && player_dist < 15){
 					speed = 0f;
 				}
 			}
 
 			
-			if(dist <= 1){
+			if(target_dist <= 1){
 				
 				is_running = false;
 				
