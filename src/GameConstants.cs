@@ -53,6 +53,6 @@ public class GameConstants : MonoBehaviour {
 	public static int GetTotalGameLevels()
 	{
 		// Includes the zero entry at index 0 in the count.
-		return(GAME_LEVEL_ENEMIES .Length);
+		return(GAME_LEVEL_ENEMIES.Length);
 	}
 }
